@@ -1,0 +1,681 @@
+// Stand-in for the Unity engine (UnityEngine), with only what the game's scripts and the host call.
+// It keeps the scene of live objects, runs frames in Unity's order with a plain box physics step,
+// hands the building of a loaded scene to the host, keeps PlayerPrefs in a file, and stands in for
+// the audio device by printing what it does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public struct Vector3
+	{
+		public float x, y, z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			Vector3 d = a - b;
+			return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
+		}
+	}
+
+	/// <summary>
+	/// Holds Euler angles in degrees, each within 0..360, as eulerAngles gives them.
+	/// </summary>
+	public struct Quaternion
+	{
+		public Vector3 eulerAngles;
+
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			return new Quaternion { eulerAngles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
+		}
+
+		/// <summary>
+		/// Each angle moves the short way round.
+		/// </summary>
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Math.Clamp(t, 0, 1);
+			Vector3 p = a.eulerAngles, d = b.eulerAngles - p;
+			return Euler(p.x + Short(d.x) * t, p.y + Short(d.y) * t, p.z + Short(d.z) * t);
+		}
+
+		static float Wrap(float a) { return (a % 360 + 360) % 360; }
+
+		static float Short(float a) { return Wrap(a + 180) - 180; }
+
+		internal Quaternion Add(Quaternion q, float sign)
+		{
+			Vector3 e = q.eulerAngles;
+			return Euler(eulerAngles.x + sign * e.x, eulerAngles.y + sign * e.y, eulerAngles.z + sign * e.z);
+		}
+
+		/// <summary>
+		/// Turns v about z, then x, then y, as Unity applies Euler angles; sign -1 turns it back.
+		/// </summary>
+		internal Vector3 Turn(Vector3 v, float sign)
+		{
+			Vector3 e = eulerAngles * sign;
+			if (sign > 0)
+			{
+				Spin(ref v.x, ref v.y, e.z); Spin(ref v.y, ref v.z, e.x); Spin(ref v.z, ref v.x, e.y);
+			}
+			else
+			{
+				Spin(ref v.z, ref v.x, e.y); Spin(ref v.y, ref v.z, e.x); Spin(ref v.x, ref v.y, e.z);
+			}
+			return v;
+		}
+
+		static void Spin(ref float a, ref float b, float degrees)
+		{
+			double r = degrees * Math.PI / 180;
+			float c = (float)Math.Cos(r), s = (float)Math.Sin(r), a0 = a;
+			a = a0 * c - b * s;
+			b = a0 * s + b * c;
+		}
+	}
+
+	public class Object
+	{
+		public string name;
+
+		/// <summary>
+		/// Copies a GameObject with its children and components; references inside it point into the copy.
+		/// </summary>
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			Dictionary<object, object> map = new Dictionary<object, object>();
+			GameObject copy = Copy(original as GameObject, null, map);
+			copy.name += "(Clone)";
+			copy.transform.localPosition = position;
+			copy.transform.localRotation = rotation;
+			foreach (Component c in map.Values.OfType<Component>().Where(c => !(c is Transform)))
+			{
+				for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						object v = f.GetValue(c), m;
+						if (v is Object[] a)
+						{
+							a = (Object[])a.Clone();
+							for (int i = 0; i < a.Length; i++)
+							{
+								if (a[i] != null && map.TryGetValue(a[i], out m)) a[i] = (Object)m;
+							}
+							f.SetValue(c, a);
+						}
+						else if (v != null && map.TryGetValue(v, out m))
+						{
+							f.SetValue(c, m);
+						}
+					}
+				}
+			}
+			return copy as T;
+		}
+
+		static GameObject Copy(GameObject o, Transform parent, Dictionary<object, object> map)
+		{
+			GameObject g = new GameObject(o.name) { tag = o.tag };
+			g.SetActive(o.activeSelf);
+			map[o] = g;
+			map[o.transform] = g.transform;
+			g.transform.SetParent(parent);
+			g.transform.localPosition = o.transform.localPosition;
+			g.transform.localRotation = o.transform.localRotation;
+			foreach (Component c in o.components)
+			{
+				Component n = (Component)c.MemberwiseClone();
+				map[c] = n;
+				g.components.Add(n);
+			}
+			foreach (Transform t in o.transform.children)
+			{
+				Copy(t.gameObject, g.transform, map);
+			}
+			return g;
+		}
+
+		/// <summary>
+		/// The object and its children go at the end of the frame.
+		/// </summary>
+		public static void Destroy(Object obj)
+		{
+			Engine.doomed.Add((GameObject)obj);
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Engine.Live<T>().ToArray();
+		}
+	}
+
+	public class GameObject : Object
+	{
+		public string tag = "Untagged";
+		public Transform transform;
+		internal List<Component> components = new List<Component>();
+		bool active = true;
+
+		/// <summary>
+		/// A new object joins the running scene.
+		/// </summary>
+		public GameObject(string name)
+		{
+			this.name = name;
+			transform = new Transform { gameObject = this };
+			Engine.objects.Add(this);
+		}
+
+		public bool activeSelf { get { return active; } }
+
+		internal bool activeInHierarchy
+		{
+			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+		}
+
+		public void SetActive(bool value)
+		{
+			active = value;
+		}
+
+		public T AddComponent<T>() where T : Component, new()
+		{
+			T c = new T { gameObject = this };
+			components.Add(c);
+			return c;
+		}
+
+		public T GetComponent<T>() where T : Component
+		{
+			return components.OfType<T>().FirstOrDefault();
+		}
+
+		/// <summary>
+		/// Only active objects in the running scene are found.
+		/// </summary>
+		public static GameObject Find(string name)
+		{
+			return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			if (activeInHierarchy && !Engine.Send(this, methodName, value))
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject;
+
+		public Transform transform { get { return gameObject.transform; } }
+
+		public string tag { get { return gameObject.tag; } }
+
+		public T GetComponent<T>() where T : Component
+		{
+			return gameObject.GetComponent<T>();
+		}
+	}
+
+	public class Transform : Component
+	{
+		internal Transform parent;
+		internal List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Quaternion localRotation;
+
+		public Vector3 position
+		{
+			get { return parent == null ? localPosition : parent.position + parent.rotation.Turn(localPosition, 1); }
+			set { localPosition = parent == null ? value : parent.rotation.Turn(value - parent.position, -1); }
+		}
+
+		/// <summary>
+		/// Under a parent, the angles add up to the parent's.
+		/// </summary>
+		public Quaternion rotation
+		{
+			get { return parent == null ? localRotation : localRotation.Add(parent.rotation, 1); }
+			set { localRotation = parent == null ? value : value.Add(parent.rotation, -1); }
+		}
+
+		public Vector3 forward { get { return rotation.Turn(new Vector3(0, 0, 1), 1); } }
+
+		/// <summary>
+		/// Keeps the local position and rotation.
+		/// </summary>
+		public void SetParent(Transform p)
+		{
+			if (parent != null) parent.children.Remove(this);
+			parent = p;
+			if (p != null) p.children.Add(this);
+		}
+
+		public Transform FindChild(string name)
+		{
+			return children.FirstOrDefault(c => c.gameObject.name == name);
+		}
+	}
+
+	public class MonoBehaviour : Component
+	{
+		public void StartCoroutine(string methodName)
+		{
+			Engine.Resume((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		internal Vector3 torque;
+
+		public Vector3 position
+		{
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		/// <summary>
+		/// Only recorded: this stand-in does not spin bodies.
+		/// </summary>
+		public void AddTorque(Vector3 t)
+		{
+			torque += t;
+		}
+	}
+
+	/// <summary>
+	/// A box of the given size around its transform.
+	/// </summary>
+	public class Collider : Component
+	{
+		public bool isTrigger;
+		public Vector3 size = new Vector3(1, 1, 1);
+
+		internal Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+				}
+				return null;
+			}
+		}
+
+		internal bool Touches(Collider o)
+		{
+			Vector3 d = transform.position - o.transform.position, s = size + o.size;
+			return Math.Abs(d.x) * 2 < s.x && Math.Abs(d.y) * 2 < s.y && Math.Abs(d.z) * 2 < s.z;
+		}
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject;
+	}
+
+	/// <summary>
+	/// Stands in for the sound device: each call prints a line naming the object.
+	/// </summary>
+	public class AudioSource : Component
+	{
+		public float pitch = 1;
+		public bool isPlaying;
+		bool paused;
+
+		public void Play() { Set(true, false, "Play"); }
+		public void Pause() { Set(false, paused || isPlaying, "Pause"); }
+		public void UnPause() { Set(isPlaying || paused, false, "UnPause"); }
+		public void Stop() { Set(false, false, "Stop"); }
+
+		void Set(bool playing, bool pause, string what)
+		{
+			isPlaying = playing;
+			paused = pause;
+			Console.WriteLine(gameObject.name + ": " + what);
+		}
+	}
+
+	/// <summary>
+	/// Blank placeholder art: a sprite is only its name.
+	/// </summary>
+	public class Sprite : Object
+	{
+	}
+
+	public class WaitForSeconds
+	{
+		internal float seconds;
+
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public static class Time
+	{
+		public static float timeScale = 1;
+		public static int frameCount;
+
+		/// <summary>
+		/// Sixty frames a second of scaled time.
+		/// </summary>
+		public static float deltaTime { get { return timeScale / 60; } }
+	}
+
+	public static class Input
+	{
+		/// <summary>
+		/// The phone's tilt, set by the host.
+		/// </summary>
+		public static Vector3 acceleration;
+	}
+
+	public static class Screen
+	{
+		public static int sleepTimeout;
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+	}
+
+	public static class Random
+	{
+		static System.Random random = new System.Random();
+
+		public static void InitState(int seed) { random = new System.Random(seed); }
+
+		/// <summary>
+		/// max is excluded.
+		/// </summary>
+		public static int Range(int min, int max) { return random.Next(min, max); }
+
+		/// <summary>
+		/// max is included.
+		/// </summary>
+		public static float Range(float min, float max) { return min + (max - min) * random.Next(16777217) / 16777216f; }
+	}
+
+	public static class Application
+	{
+		static readonly string[] levels = { "menu", "game", "shop" };
+
+		public static string loadedLevelName;
+
+		public static int loadedLevel { get { return Array.IndexOf(levels, loadedLevelName); } }
+
+		public static void LoadLevel(int index)
+		{
+			LoadLevel(levels[index]);
+		}
+
+		/// <summary>
+		/// Clears the scene and has the host build the named one.
+		/// </summary>
+		public static void LoadLevel(string name)
+		{
+			if (!levels.Contains(name))
+			{
+				Debug.LogError("Level '" + name + "' is not in the build");
+				return;
+			}
+			loadedLevelName = name;
+			Engine.Load(name);
+		}
+	}
+
+	/// <summary>
+	/// Kept in a file in the working folder, so values outlast a restart.
+	/// </summary>
+	public static class PlayerPrefs
+	{
+		const string file = "playerprefs.txt";
+		static Dictionary<string, int> prefs;
+
+		static Dictionary<string, int> Prefs
+		{
+			get
+			{
+				if (prefs == null)
+				{
+					prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+				}
+				return prefs;
+			}
+		}
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			int v;
+			return Prefs.TryGetValue(key, out v) ? v : defaultValue;
+		}
+
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+
+		public static void SetInt(string key, int value)
+		{
+			Prefs[key] = value;
+			Save();
+		}
+
+		public static void DeleteAll()
+		{
+			Prefs.Clear();
+			Save();
+		}
+
+		static void Save() { File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value)); }
+	}
+
+	/// <summary>
+	/// The engine's loop, which the host drives: one Frame call runs one frame.
+	/// </summary>
+	public static class Engine
+	{
+		/// <summary>
+		/// Set by the host: builds the named scene from new GameObjects.
+		/// </summary>
+		public static Action<string> Build;
+
+		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<GameObject> doomed = new List<GameObject>();
+		static HashSet<Component> woken = new HashSet<Component>(), started = new HashSet<Component>();
+		static List<KeyValuePair<IEnumerator, float>> routines = new List<KeyValuePair<IEnumerator, float>>();
+		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+		static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
+
+		/// <summary>
+		/// Keeps the object and its children out of the running scene, as a template for Instantiate.
+		/// </summary>
+		public static void Prefab(GameObject o)
+		{
+			objects.Remove(o);
+			foreach (Transform t in o.transform.children)
+			{
+				Prefab(t.gameObject);
+			}
+		}
+
+		internal static List<T> Live<T>()
+		{
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
+		}
+
+		internal static MethodInfo Method(Type type, string name)
+		{
+			Tuple<Type, string> key = Tuple.Create(type, name);
+			MethodInfo m;
+			if (!methods.TryGetValue(key, out m))
+			{
+				methods[key] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			}
+			return m;
+		}
+
+		/// <summary>
+		/// Calls the named method, private ones too, as the engine does with its messages; an exception is
+		/// printed and play goes on.
+		/// </summary>
+		static bool Call(Component c, string name, object arg)
+		{
+			MethodInfo m = Method(c.GetType(), name);
+			if (m == null) return false;
+			try
+			{
+				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+			}
+			catch (Exception e)
+			{
+				Exception x = e.InnerException ?? e;
+				Debug.LogError(x.GetType().Name + ": " + x.Message);
+			}
+			return true;
+		}
+
+		internal static bool Send(GameObject o, string name, object arg)
+		{
+			bool found = false;
+			foreach (Component c in o.components.ToList())
+			{
+				found |= Call(c, name, arg);
+			}
+			return found;
+		}
+
+		static void Each(string name)
+		{
+			foreach (MonoBehaviour c in Live<MonoBehaviour>().Where(started.Contains))
+			{
+				Call(c, name, null);
+			}
+		}
+
+		internal static void Load(string name)
+		{
+			objects.Clear();
+			doomed.Clear();
+			routines.Clear();
+			touching.Clear();
+			woken.Clear();
+			started.Clear();
+			Build(name);
+			Wake();
+		}
+
+		/// <summary>
+		/// Awake, then Start, for the components new to the scene.
+		/// </summary>
+		static void Wake()
+		{
+			foreach (MonoBehaviour c in Live<MonoBehaviour>().Where(woken.Add))
+			{
+				Call(c, "Awake", null);
+			}
+			foreach (MonoBehaviour c in Live<MonoBehaviour>().Where(c => woken.Contains(c) && started.Add(c)))
+			{
+				Call(c, "Start", null);
+			}
+		}
+
+		internal static void Resume(IEnumerator routine)
+		{
+			if (routine.MoveNext())
+			{
+				WaitForSeconds w = routine.Current as WaitForSeconds;
+				routines.Add(new KeyValuePair<IEnumerator, float>(routine, w == null ? 0 : w.seconds));
+			}
+		}
+
+		public static void Frame()
+		{
+			Wake();
+			if (Time.timeScale > 0)
+			{
+				Each("FixedUpdate");
+				Step();
+			}
+			Each("Update");
+			List<KeyValuePair<IEnumerator, float>> waiting = routines;
+			routines = new List<KeyValuePair<IEnumerator, float>>();
+			foreach (KeyValuePair<IEnumerator, float> r in waiting)
+			{
+				float left = r.Value - Time.deltaTime;
+				if (left > 0.0001f) routines.Add(new KeyValuePair<IEnumerator, float>(r.Key, left));
+				else Resume(r.Key);
+			}
+			Each("OnGUI");
+			foreach (GameObject o in doomed)
+			{
+				Prefab(o);
+				o.transform.SetParent(null);
+			}
+			doomed.Clear();
+			Time.frameCount++;
+		}
+
+		/// <summary>
+		/// Bodies move by their velocity; a pair of boxes where one side has a Rigidbody on its object or a
+		/// parent gets OnTriggerEnter (either is a trigger) or OnCollisionEnter as it starts to overlap, and
+		/// OnTriggerStay at each step while it overlaps; both sides are told.
+		/// </summary>
+		static void Step()
+		{
+			foreach (Rigidbody b in Live<Rigidbody>())
+			{
+				b.position += b.velocity * Time.deltaTime;
+			}
+			List<Collider> all = Live<Collider>();
+			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			for (int i = 0; i < all.Count; i++)
+			{
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if (a.attachedRigidbody == b.attachedRigidbody || !a.Touches(b)) continue;
+					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
+					now.Add(pair);
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (!touching.Contains(pair))
+					{
+						Send(a.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)b : new Collision { gameObject = b.gameObject });
+						Send(b.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)a : new Collision { gameObject = a.gameObject });
+					}
+					if (trigger)
+					{
+						Send(a.gameObject, "OnTriggerStay", b);
+						Send(b.gameObject, "OnTriggerStay", a);
+					}
+				}
+			}
+			touching = now;
+		}
+	}
+}
