@@ -17,11 +17,11 @@ namespace UnityEngine
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 zero => new Vector3(0, 0, 0);
 
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
 		public static float Distance(Vector3 a, Vector3 b)
 		{
@@ -30,21 +30,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// Holds Euler angles in degrees, each within 0..360, as eulerAngles gives them.
-	/// </summary>
+	// Holds Euler angles in degrees, each within 0..360, as eulerAngles gives them.
 	public struct Quaternion
 	{
 		public Vector3 eulerAngles;
 
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return new Quaternion { eulerAngles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
-		}
+		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
 
-		/// <summary>
-		/// Each angle moves the short way round.
-		/// </summary>
+		// Each angle moves the short way round.
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Math.Clamp(t, 0, 1);
@@ -52,19 +45,17 @@ namespace UnityEngine
 			return Euler(p.x + Short(d.x) * t, p.y + Short(d.y) * t, p.z + Short(d.z) * t);
 		}
 
-		static float Wrap(float a) { return (a % 360 + 360) % 360; }
+		static float Wrap(float a) => (a % 360 + 360) % 360;
 
-		static float Short(float a) { return Wrap(a + 180) - 180; }
+		static float Short(float a) => Wrap(a + 180) - 180;
 
 		internal Quaternion Add(Quaternion q, float sign)
 		{
-			Vector3 e = q.eulerAngles;
-			return Euler(eulerAngles.x + sign * e.x, eulerAngles.y + sign * e.y, eulerAngles.z + sign * e.z);
+			Vector3 e = eulerAngles + q.eulerAngles * sign;
+			return Euler(e.x, e.y, e.z);
 		}
 
-		/// <summary>
-		/// Turns v about z, then x, then y, as Unity applies Euler angles; sign -1 turns it back.
-		/// </summary>
+		// Turns v about z, then x, then y, as Unity applies Euler angles; sign -1 turns it back.
 		internal Vector3 Turn(Vector3 v, float sign)
 		{
 			Vector3 e = eulerAngles * sign;
@@ -92,9 +83,8 @@ namespace UnityEngine
 	{
 		public string name;
 
-		/// <summary>
-		/// Copies a GameObject with its children and components; references inside it point into the copy.
-		/// </summary>
+		// Copies a GameObject with its children and components, field values included; a field that
+		// holds a part of the original points at that part of the copy, which is live in the scene.
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			Dictionary<object, object> map = new Dictionary<object, object>();
@@ -109,19 +99,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						object v = f.GetValue(c), m;
-						if (v is Object[] a)
-						{
-							a = (Object[])a.Clone();
-							for (int i = 0; i < a.Length; i++)
-							{
-								if (a[i] != null && map.TryGetValue(a[i], out m)) a[i] = (Object)m;
-							}
-							f.SetValue(c, a);
-						}
-						else if (v != null && map.TryGetValue(v, out m))
-						{
-							f.SetValue(c, m);
-						}
+						if (v != null && map.TryGetValue(v, out m)) f.SetValue(c, m);
 					}
 				}
 			}
@@ -150,18 +128,10 @@ namespace UnityEngine
 			return g;
 		}
 
-		/// <summary>
-		/// The object and its children go at the end of the frame.
-		/// </summary>
-		public static void Destroy(Object obj)
-		{
-			Engine.doomed.Add((GameObject)obj);
-		}
+		// The object and its children go at the end of the frame.
+		public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
 
-		public static T[] FindObjectsOfType<T>() where T : Component
-		{
-			return Engine.Live<T>().ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Component => Engine.Live<T>().ToArray();
 	}
 
 	public class GameObject : Object
@@ -171,9 +141,7 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		bool active = true;
 
-		/// <summary>
-		/// A new object joins the running scene.
-		/// </summary>
+		// A new object joins the running scene.
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -181,17 +149,11 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf { get { return active; } }
+		public bool activeSelf => active;
 
-		internal bool activeInHierarchy
-		{
-			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
+		internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-		public void SetActive(bool value)
-		{
-			active = value;
-		}
+		public void SetActive(bool value) => active = value;
 
 		public T AddComponent<T>() where T : Component, new()
 		{
@@ -200,23 +162,12 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component
-		{
-			return components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-		/// <summary>
-		/// Only active objects in the running scene are found.
-		/// </summary>
-		public static GameObject Find(string name)
-		{
-			return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-		}
+		// Only active objects in the running scene are found.
+		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
-		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
 
 		public void SendMessage(string methodName, object value)
 		{
@@ -231,14 +182,11 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform => gameObject.transform;
 
-		public string tag { get { return gameObject.tag; } }
+		public string tag => gameObject.tag;
 
-		public T GetComponent<T>() where T : Component
-		{
-			return gameObject.GetComponent<T>();
-		}
+		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
 	public class Transform : Component
@@ -250,43 +198,33 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parent == null ? localPosition : parent.position + parent.rotation.Turn(localPosition, 1); }
-			set { localPosition = parent == null ? value : parent.rotation.Turn(value - parent.position, -1); }
+			get => parent == null ? localPosition : parent.position + parent.rotation.Turn(localPosition, 1);
+			set => localPosition = parent == null ? value : parent.rotation.Turn(value - parent.position, -1);
 		}
 
-		/// <summary>
-		/// Under a parent, the angles add up to the parent's.
-		/// </summary>
+		// Under a parent, the angles add up to the parent's.
 		public Quaternion rotation
 		{
-			get { return parent == null ? localRotation : localRotation.Add(parent.rotation, 1); }
-			set { localRotation = parent == null ? value : value.Add(parent.rotation, -1); }
+			get => parent == null ? localRotation : localRotation.Add(parent.rotation, 1);
+			set => localRotation = parent == null ? value : value.Add(parent.rotation, -1);
 		}
 
-		public Vector3 forward { get { return rotation.Turn(new Vector3(0, 0, 1), 1); } }
+		public Vector3 forward => rotation.Turn(new Vector3(0, 0, 1), 1);
 
-		/// <summary>
-		/// Keeps the local position and rotation.
-		/// </summary>
+		// Keeps the local position and rotation.
 		public void SetParent(Transform p)
 		{
-			if (parent != null) parent.children.Remove(this);
+			parent?.children.Remove(this);
 			parent = p;
-			if (p != null) p.children.Add(this);
+			p?.children.Add(this);
 		}
 
-		public Transform FindChild(string name)
-		{
-			return children.FirstOrDefault(c => c.gameObject.name == name);
-		}
+		public Transform FindChild(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
 	}
 
 	public class MonoBehaviour : Component
 	{
-		public void StartCoroutine(string methodName)
-		{
-			Engine.Resume((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
-		}
+		public void StartCoroutine(string methodName) => Engine.Resume((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
 	}
 
 	public class Rigidbody : Component
@@ -294,24 +232,13 @@ namespace UnityEngine
 		public Vector3 velocity;
 		internal Vector3 torque;
 
-		public Vector3 position
-		{
-			get { return transform.position; }
-			set { transform.position = value; }
-		}
+		public Vector3 position { get => transform.position; set => transform.position = value; }
 
-		/// <summary>
-		/// Only recorded: this stand-in does not spin bodies.
-		/// </summary>
-		public void AddTorque(Vector3 t)
-		{
-			torque += t;
-		}
+		// Only recorded: this stand-in does not spin bodies.
+		public void AddTorque(Vector3 t) => torque += t;
 	}
 
-	/// <summary>
-	/// A box of the given size around its transform.
-	/// </summary>
+	// A box of the given size around its transform.
 	public class Collider : Component
 	{
 		public bool isTrigger;
@@ -321,11 +248,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (Transform t = transform; t != null; t = t.parent)
-				{
-					if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
-				}
-				return null;
+				Transform t = transform;
+				while (t != null && t.GetComponent<Rigidbody>() == null) t = t.parent;
+				return t?.GetComponent<Rigidbody>();
 			}
 		}
 
@@ -341,19 +266,17 @@ namespace UnityEngine
 		public GameObject gameObject;
 	}
 
-	/// <summary>
-	/// Stands in for the sound device: each call prints a line naming the object.
-	/// </summary>
+	// Stands in for the sound device: each call prints a line naming the object.
 	public class AudioSource : Component
 	{
 		public float pitch = 1;
 		public bool isPlaying;
 		bool paused;
 
-		public void Play() { Set(true, false, "Play"); }
-		public void Pause() { Set(false, paused || isPlaying, "Pause"); }
-		public void UnPause() { Set(isPlaying || paused, false, "UnPause"); }
-		public void Stop() { Set(false, false, "Stop"); }
+		public void Play() => Set(true, false, "Play");
+		public void Pause() => Set(false, paused || isPlaying, "Pause");
+		public void UnPause() => Set(isPlaying || paused, false, "UnPause");
+		public void Stop() => Set(false, false, "Stop");
 
 		void Set(bool playing, bool pause, string what)
 		{
@@ -363,9 +286,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// Blank placeholder art: a sprite is only its name.
-	/// </summary>
+	// Blank placeholder art: a sprite is only its name.
 	public class Sprite : Object
 	{
 	}
@@ -382,17 +303,13 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static int frameCount;
 
-		/// <summary>
-		/// Sixty frames a second of scaled time.
-		/// </summary>
-		public static float deltaTime { get { return timeScale / 60; } }
+		// Sixty frames a second of scaled time.
+		public static float deltaTime => timeScale / 60;
 	}
 
 	public static class Input
 	{
-		/// <summary>
-		/// The phone's tilt, set by the host.
-		/// </summary>
+		// The phone's tilt, set by the host.
 		public static Vector3 acceleration;
 	}
 
@@ -403,25 +320,21 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}
 
 	public static class Random
 	{
 		static System.Random random = new System.Random();
 
-		public static void InitState(int seed) { random = new System.Random(seed); }
+		public static void InitState(int seed) => random = new System.Random(seed);
 
-		/// <summary>
-		/// max is excluded.
-		/// </summary>
-		public static int Range(int min, int max) { return random.Next(min, max); }
+		// max is excluded.
+		public static int Range(int min, int max) => random.Next(min, max);
 
-		/// <summary>
-		/// max is included.
-		/// </summary>
-		public static float Range(float min, float max) { return min + (max - min) * random.Next(16777217) / 16777216f; }
+		// max is included.
+		public static float Range(float min, float max) => min + (max - min) * random.Next(16777217) / 16777216f;
 	}
 
 	public static class Application
@@ -430,16 +343,11 @@ namespace UnityEngine
 
 		public static string loadedLevelName;
 
-		public static int loadedLevel { get { return Array.IndexOf(levels, loadedLevelName); } }
+		public static int loadedLevel => Array.IndexOf(levels, loadedLevelName);
 
-		public static void LoadLevel(int index)
-		{
-			LoadLevel(levels[index]);
-		}
+		public static void LoadLevel(int index) => LoadLevel(levels[index]);
 
-		/// <summary>
-		/// Clears the scene and has the host build the named one.
-		/// </summary>
+		// Clears the scene and has the host build the named one.
 		public static void LoadLevel(string name)
 		{
 			if (!levels.Contains(name))
@@ -452,33 +360,19 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// Kept in a file in the working folder, so values outlast a restart.
-	/// </summary>
+	// Kept in a file in the working folder, so values outlast a restart.
 	public static class PlayerPrefs
 	{
 		const string file = "playerprefs.txt";
 		static Dictionary<string, int> prefs;
 
-		static Dictionary<string, int> Prefs
-		{
-			get
-			{
-				if (prefs == null)
-				{
-					prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
-				}
-				return prefs;
-			}
-		}
+		static Dictionary<string, int> Prefs => prefs ??= File.Exists(file)
+			? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+			: new Dictionary<string, int>();
 
-		public static int GetInt(string key, int defaultValue)
-		{
-			int v;
-			return Prefs.TryGetValue(key, out v) ? v : defaultValue;
-		}
+		public static int GetInt(string key, int defaultValue) => Prefs.TryGetValue(key, out int v) ? v : defaultValue;
 
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
 		public static void SetInt(string key, int value)
 		{
@@ -492,29 +386,22 @@ namespace UnityEngine
 			Save();
 		}
 
-		static void Save() { File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value)); }
+		static void Save() => File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value));
 	}
 
-	/// <summary>
-	/// The engine's loop, which the host drives: one Frame call runs one frame.
-	/// </summary>
+	// The engine's loop, which the host drives: one Frame call runs one frame.
 	public static class Engine
 	{
-		/// <summary>
-		/// Set by the host: builds the named scene from new GameObjects.
-		/// </summary>
+		// Set by the host: builds the named scene from new GameObjects.
 		public static Action<string> Build;
 
-		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<GameObject> doomed = new List<GameObject>();
+		internal static List<GameObject> objects = new List<GameObject>(), doomed = new List<GameObject>();
 		static HashSet<Component> woken = new HashSet<Component>(), started = new HashSet<Component>();
-		static List<KeyValuePair<IEnumerator, float>> routines = new List<KeyValuePair<IEnumerator, float>>();
-		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
-		static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
+		static List<(IEnumerator routine, float wait)> routines = new List<(IEnumerator, float)>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		/// <summary>
-		/// Keeps the object and its children out of the running scene, as a template for Instantiate.
-		/// </summary>
+		// Keeps the object and its children out of the running scene, as a template for Instantiate.
 		public static void Prefab(GameObject o)
 		{
 			objects.Remove(o);
@@ -524,26 +411,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<T> Live<T>()
-		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
-		}
+		internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
 
 		internal static MethodInfo Method(Type type, string name)
 		{
-			Tuple<Type, string> key = Tuple.Create(type, name);
-			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
+			if (!methods.TryGetValue((type, name), out MethodInfo m))
 			{
-				methods[key] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				methods[(type, name)] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			}
 			return m;
 		}
 
-		/// <summary>
-		/// Calls the named method, private ones too, as the engine does with its messages; an exception is
-		/// printed and play goes on.
-		/// </summary>
+		// Calls the named method, private ones too, as the engine does with its messages; an exception
+		// is printed and play goes on.
 		static bool Call(Component c, string name, object arg)
 		{
 			MethodInfo m = Method(c.GetType(), name);
@@ -590,9 +470,7 @@ namespace UnityEngine
 			Wake();
 		}
 
-		/// <summary>
-		/// Awake, then Start, for the components new to the scene.
-		/// </summary>
+		// Awake, then Start, for the components new to the scene.
 		static void Wake()
 		{
 			foreach (MonoBehaviour c in Live<MonoBehaviour>().Where(woken.Add))
@@ -610,7 +488,7 @@ namespace UnityEngine
 			if (routine.MoveNext())
 			{
 				WaitForSeconds w = routine.Current as WaitForSeconds;
-				routines.Add(new KeyValuePair<IEnumerator, float>(routine, w == null ? 0 : w.seconds));
+				routines.Add((routine, w == null ? 0 : w.seconds));
 			}
 		}
 
@@ -623,13 +501,12 @@ namespace UnityEngine
 				Step();
 			}
 			Each("Update");
-			List<KeyValuePair<IEnumerator, float>> waiting = routines;
-			routines = new List<KeyValuePair<IEnumerator, float>>();
-			foreach (KeyValuePair<IEnumerator, float> r in waiting)
+			List<(IEnumerator routine, float wait)> waiting = routines;
+			routines = new List<(IEnumerator, float)>();
+			foreach ((IEnumerator routine, float wait) in waiting)
 			{
-				float left = r.Value - Time.deltaTime;
-				if (left > 0.0001f) routines.Add(new KeyValuePair<IEnumerator, float>(r.Key, left));
-				else Resume(r.Key);
+				if (wait - Time.deltaTime > 0.0001f) routines.Add((routine, wait - Time.deltaTime));
+				else Resume(routine);
 			}
 			Each("OnGUI");
 			foreach (GameObject o in doomed)
@@ -641,11 +518,9 @@ namespace UnityEngine
 			Time.frameCount++;
 		}
 
-		/// <summary>
-		/// Bodies move by their velocity; a pair of boxes where one side has a Rigidbody on its object or a
-		/// parent gets OnTriggerEnter (either is a trigger) or OnCollisionEnter as it starts to overlap, and
-		/// OnTriggerStay at each step while it overlaps; both sides are told.
-		/// </summary>
+		// Bodies move by their velocity. A pair of boxes where one side has a Rigidbody on its object
+		// or a parent gets OnTriggerEnter (either is a trigger) or OnCollisionEnter as it starts to
+		// overlap, and OnTriggerStay at each step while it overlaps; both sides are told.
 		static void Step()
 		{
 			foreach (Rigidbody b in Live<Rigidbody>())
@@ -653,20 +528,19 @@ namespace UnityEngine
 				b.position += b.velocity * Time.deltaTime;
 			}
 			List<Collider> all = Live<Collider>();
-			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if (a.attachedRigidbody == b.attachedRigidbody || !a.Touches(b)) continue;
-					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
-					now.Add(pair);
+					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger;
-					if (!touching.Contains(pair))
+					if (!touching.Contains((a, b)))
 					{
-						Send(a.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)b : new Collision { gameObject = b.gameObject });
-						Send(b.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)a : new Collision { gameObject = a.gameObject });
+						Send(a.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision { gameObject = b.gameObject });
+						Send(b.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? a : new Collision { gameObject = a.gameObject });
 					}
 					if (trigger)
 					{
