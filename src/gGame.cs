@@ -33,8 +33,8 @@ public class gGame : MonoBehaviour
 		int dist = (int)player.transform.position.z;
 		gGameManager.Instance.AddScore(dist);
 		
-		// Gives 0..2. With 0, SetWin leaves the star images unset.
-		gGameManager.Instance.SetWin(Random.Range(0, 3));
+		// Gives 1..3, as integer Range excludes the max.
+		gGameManager.Instance.SetWin(Random.Range(1, 4));
 	}
 	
 	void Start () 

@@ -129,9 +129,11 @@ public class gGameManager : MonoBehaviour
 			Debug.LogError("save more stars");
 		}
 		
-		// Every win writes 0 for the next level, e.g. winning level 4 sets lvl5 to 0 and replaces
-		// any value stored there.
-		PlayerPrefs.SetInt("lvl" + (playerInfo.currentLevel + 1).ToString(), 0);
+		// A win opens the next level with 0 stars where it has no record yet, keeping stars won there.
+		if(!PlayerPrefs.HasKey("lvl" + (playerInfo.currentLevel + 1).ToString()))
+		{
+			PlayerPrefs.SetInt("lvl" + (playerInfo.currentLevel + 1).ToString(), 0);
+		}
 		
 		SetGameState(GameState.Win);
 	}
@@ -168,6 +170,8 @@ public class gGameManager : MonoBehaviour
 	/// </summary>
 	public void SetGameState(GameState newGameState)
 	{
+		gameState = newGameState;
+		
 		switch(newGameState)
 		{
 			case GameState.Play:

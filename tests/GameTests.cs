@@ -137,6 +137,43 @@ public class GameTests : HostTest
 	}
 
 	[Fact]
+	public void AWinGivesOneToThreeStars()
+	{
+		int[] stars = new int[30];
+		for (int i = 0; i < stars.Length; i++)
+		{
+			Play("game");
+			Get<gGame>("Game").Win();
+			stars[i] = StarsShown();
+		}
+		Assert.All(stars, s => Assert.InRange(s, 1, 3));
+		Assert.Contains(3, stars);
+	}
+
+	[Fact]
+	public void WinningAgainKeepsTheNextLevelsStars()
+	{
+		PlayerPrefs.SetInt("currentLevel", 4);
+		PlayerPrefs.SetInt("lvl5", 3);
+		Play("game");
+		Get<gGame>("Game").Win();
+		Assert.Equal(3, PlayerPrefs.GetInt("lvl5", -1));
+	}
+
+	[Fact]
+	public void GameStateFollowsPausePlayWinAndLoss()
+	{
+		Play("game", "GameManager SetPause");
+		Assert.Equal(gGameManager.GameState.Pause, gGameManager.Instance.GetGameState());
+		Do("GameManager SetPlay");
+		Assert.Equal(gGameManager.GameState.Play, gGameManager.Instance.GetGameState());
+		Get<gGame>("Game").Win();
+		Assert.Equal(gGameManager.GameState.Win, gGameManager.Instance.GetGameState());
+		gGameManager.Instance.SetLose();
+		Assert.Equal(gGameManager.GameState.Lose, gGameManager.Instance.GetGameState());
+	}
+
+	[Fact]
 	public void PauseFreezesTheRunAndPlayResumesIt()
 	{
 		Play("game", "wait 0.5", "GameManager SetPause");
