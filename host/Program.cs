@@ -31,6 +31,7 @@ public static class Program
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float f = 0;
+		GameObject target;
 		bool number = w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 		if (w.Length == 0)
 		{
@@ -52,14 +53,14 @@ public static class Program
 			Console.WriteLine("Bad command: " + line);
 			return;
 		}
-		else if (GameObject.Find(w[0]) == null)
+		else if ((target = GameObject.Find(w[0])) == null)
 		{
 			Console.WriteLine("No active object named " + w[0]);
 			return;
 		}
 		else
 		{
-			GameObject.Find(w[0]).SendMessage(w[1], w.Length == 3 ? Arg(w[2]) : null);
+			target.SendMessage(w[1], w.Length == 3 ? Arg(w[2]) : null);
 		}
 		Show();
 	}

@@ -528,13 +528,14 @@ namespace UnityEngine
 				b.position += b.velocity * Time.deltaTime;
 			}
 			List<Collider> all = Live<Collider>();
+			List<Rigidbody> bodies = all.Select(c => c.attachedRigidbody).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (a.attachedRigidbody == b.attachedRigidbody || !a.Touches(b)) continue;
+					if (bodies[i] == bodies[j] || !a.Touches(b)) continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!touching.Contains((a, b)))
