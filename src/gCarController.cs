@@ -123,7 +123,7 @@ public class gCarController : MonoBehaviour
 		//front wheels rotation
 		foreach (GameObject b in frontWheels)
 		{
-			Vector3 tempRot = b.transform.rotation.eulerAngles;
+			Vector3 tempRot = b.transform.localRotation.eulerAngles;
 			
 			b.transform.localRotation = Quaternion.Euler(tempRot.x, tempRot.y + (wheelMaxAngle * moveX * 100), tempRot.z);
 		}
