@@ -74,8 +74,8 @@ public class gCarController : MonoBehaviour
 				snd.pitch = ((speed - minSpeed) / (maxSpeed - minSpeed)) * 0.3f + 0.7f;
 				
 				// Speed 14 shows 52 KMH and 47 shows 176 KMH.
-				textSpeed1.text = ((int)(((float)speed) * 3.75f)).ToString() + " KMH";
-				textSpeed2.text = ((int)(((float)speed) * 3.75f)).ToString() + " KMH";
+				textSpeed1.text = ((int)(speed * 3.75f)).ToString() + " KMH";
+				textSpeed2.text = ((int)(speed * 3.75f)).ToString() + " KMH";
 				
 				// Raw z times 1.2, e.g. z 100 shows "120 M".
 				textDist1.text = ((int)(transform.position.z * 1.2f)).ToString() + " M";
